@@ -255,7 +255,7 @@ public class FeverTimeManager : MonoBehaviour {
 		}
 	}	
 
-	public void showHideFeverBtn(bool bShowFlg){
+	public void showHideFeverBtn(bool bShowFlg = true){
 		if(goSuperFeverBtn != null){
 			goSuperFeverBtn.SetActive(bShowFlg);
 		}

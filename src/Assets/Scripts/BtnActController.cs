@@ -1,0 +1,4 @@
+//アプリのボタンが動いてよいかどうか
+public static class BtnActController {
+	public static bool MsButtonFlg = true;
+}
