@@ -1,0 +1,54 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+// Runs the game as the example does: its scenes, its typed commands.
+static class Game
+{
+	// A first start, from an empty save folder.
+	public static void Start (bool bDebug = false)
+	{
+		Application.persistentDataPath = Directory.CreateTempSubdirectory ("doll").FullName;
+		Scenes.bDebugFlg = bDebug;
+		PlayerLoop.errors.Clear ();
+		Player.Start ();
+	}
+
+	// The next start: the program quits (saving) and starts again on what it saved.
+	public static void Restart ()
+	{
+		Do ("quit");
+		string sSaved = Application.persistentDataPath;
+		Application.persistentDataPath = Directory.CreateTempSubdirectory ("doll").FullName;
+		File.Copy (Path.Combine (sSaved, "PlayerPrefs.txt"), Path.Combine (Application.persistentDataPath, "PlayerPrefs.txt"));
+		Player.Start ();
+	}
+
+	public static void Do (params string[] commands)
+	{
+		foreach (string sCommand in commands) {
+			Assert.Equal ("", Player.Execute (sCommand));
+		}
+	}
+
+	public static void Taps (int iItem, int iCount)
+	{
+		for (int i = 0; i < iCount; i++) {
+			Do ("send itemTap " + iItem);
+		}
+	}
+
+	public static string Screen { get { return Player.Execute ("show"); } }
+
+	public static GameObject Find (string sPath)
+	{
+		Transform t = GameObject.FindGameObjectWithTag ("MainPanel").transform.Find (sPath, false);
+		return t == null ? null : t.gameObject;
+	}
+
+	public static GameManager Manager { get { return GameObject.FindGameObjectWithTag ("GameManager").GetComponent<GameManager> (); } }
+
+	public static GameDataMng Data { get { return Manager.gDM; } }
+}
