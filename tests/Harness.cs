@@ -40,6 +40,47 @@ static class Game
 		}
 	}
 
+	// The tutorial's 40 taps on item 1, after the title.
+	public static void PassTutorial ()
+	{
+		Do ("wait 10");
+		Taps (1, 40);
+	}
+
+	// Taps the item until the section is cleared.
+	public static void TapUntilClear (int iItem)
+	{
+		int iSection = Data.iNowSection;
+		for (int i = 0; i < 100 && Data.iNowSection == iSection; i++) {
+			Do ("send itemTap " + iItem);
+		}
+	}
+
+	// The section's event, skipped; play goes on (or the ending starts after the last section).
+	public static void SkipEvent ()
+	{
+		Do ("wait 3", "send skipEvent", "wait 1");
+		if (Data.iNowSection != 6) {
+			Do ("send continueGame", "wait 1");
+		}
+	}
+
+	// From a first start to the given section, each cleared by tapping the item given for it.
+	public static void PlayTo (int iSection, params int[] items)
+	{
+		Start ();
+		PassTutorial ();
+		for (int i = 0; i < iSection; i++) {
+			TapUntilClear (items [i % items.Length]);
+			SkipEvent ();
+		}
+	}
+
+	public static string Text (string sPath)
+	{
+		return Find (sPath).GetComponent<UILabel> ().text;
+	}
+
 	public static string Screen { get { return Player.Execute ("show"); } }
 
 	public static GameObject Find (string sPath)

@@ -150,7 +150,7 @@ public class GameSettingMng : MonoBehaviour
 	void Awake()
 	{
 		//アクセサリの総数
-		for (int i = 0; i < iAccessoryPerTmp.Length; i++)
+		for (int i = 0; i <= iAccessoryPerTmp.Length; i++)
 		{
 			iAccessoryArray.Add(i);
 		}
