@@ -891,8 +891,8 @@ public class GameManager : MonoBehaviour
 				goItem [i] = goItemParent.transform.FindChild ("Item" + i).gameObject;
 				goItemPos [i] = goItem [i].transform.localPosition;
 			}
-			if (gDM.iItemTapValue [gDM.iNowSection, i] >= iItemValue [i]) {
-				gDM.iItemTapValue [gDM.iNowSection, i] = iItemValue [i] - 1;
+			if (gDM.iItemTapValue [gDM.iNowSection, i] >= iItemValue [gDM.iNowSection]) {
+				gDM.iItemTapValue [gDM.iNowSection, i] = iItemValue [gDM.iNowSection] - 1;
 				PlayerPrefs.SetInt ("iItem" + gDM.iNowSection + "_" + i + "TapValue", gDM.iItemTapValue [gDM.iNowSection, i]);
 				PlayerPrefs.Save ();
 			}
