@@ -20,6 +20,7 @@ public static class Scenes
 		goCamera.AddComponent<Camera> ();
 		GameObject goUIPanel = new GameObject ("UIPanel");
 		goUIPanel.tag = "MainPanel";
+		goUIPanel.transform.localScale = Vector3.one * (2f / 1136f); // as NGUI's UIRoot scales a screen 1136 high
 		new GameObject ("AudioManager").AddComponent<AudioManager> ();
 
 		GameObject goGameManager = new GameObject ("GameManager");

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Transform (Unity engine): an object's parent and children, found by
-// path, and its local position, scale and rotation. World positions add up the parents' positions
-// (scale and rotation are kept but not applied: nothing draws here).
+// path, and its local position, scale and rotation. World positions apply the parents' positions
+// and scales (rotations are kept but not applied: nothing draws here).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -29,14 +29,26 @@ namespace UnityEngine
 			}
 		}
 
+		public Vector3 lossyScale {
+			get {
+				Vector3 v3Parent = (object)tParent == null ? Vector3.one : tParent.lossyScale;
+				return new Vector3 (v3Parent.x * localScale.x, v3Parent.y * localScale.y, v3Parent.z * localScale.z);
+			}
+		}
+
 		public Vector3 position {
 			get { return (object)tParent == null ? localPosition : tParent.TransformPoint (localPosition); }
-			set { localPosition = (object)tParent == null ? value : value - tParent.position; }
+			set {
+				Vector3 v3Scale = (object)tParent == null ? Vector3.one : tParent.lossyScale;
+				Vector3 v3Local = (object)tParent == null ? value : value - tParent.position;
+				localPosition = new Vector3 (v3Local.x / v3Scale.x, v3Local.y / v3Scale.y, v3Local.z / v3Scale.z);
+			}
 		}
 
 		public Vector3 TransformPoint (Vector3 point)
 		{
-			return position + point;
+			Vector3 v3Scale = lossyScale;
+			return position + new Vector3 (point.x * v3Scale.x, point.y * v3Scale.y, point.z * v3Scale.z);
 		}
 
 		public Transform FindChild (string name)
