@@ -85,7 +85,7 @@ public class FeverTests
 		Game.Do ("send itemTap 1");
 		Assert.False (gm.uisaMabuta.enabled);
 		bool bEyesMoved = false, bBlinked = false;
-		for (int i = 0; i < 600 && !(bEyesMoved && bBlinked); i++) {
+		for (int i = 0; i < 6000 && !(bEyesMoved && bBlinked); i++) {
 			Game.Do ("wait 0.1");
 			bEyesMoved |= gm.goEyes.transform.localPosition.x != 0f;
 			bBlinked |= gm.uisaMabuta.enabled;

@@ -76,6 +76,14 @@ static class Game
 		}
 	}
 
+	// After the last section: the doll's talk, the ending's talk, the logo and the credits.
+	public static void WatchEnding ()
+	{
+		Do ("send EDFrameTap", "wait 1", "send EDFrameTap", "wait 8");
+		Do ("send EDTxtFrameTap", "wait 1", "send EDTxtFrameTap", "wait 1", "send EDTxtFrameTap", "wait 2");
+		Do ("send endingFinish 2", "wait 7");
+	}
+
 	public static string Text (string sPath)
 	{
 		return Find (sPath).GetComponent<UILabel> ().text;
