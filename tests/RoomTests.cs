@@ -13,7 +13,7 @@ public class RoomTests
 		Game.Restart ();
 		Game.Do ("wait 10", "send callSetting", "send callCompRoom");
 		Assert.Equal ("2回", Game.Text ("CompRoom/Record/ClearNum/Num"));
-		Assert.Equal (Mathf.Round (3f / 43f * 100) + "%", Game.Text ("CompRoom/Record/ClothNum/Num"));
+		Assert.Equal (Mathf.Round (3f / 42f * 100) + "%", Game.Text ("CompRoom/Record/ClothNum/Num"));
 		Assert.Equal ("11%", Game.Text ("CompRoom/Record/EdPer/Num"));
 		Assert.Equal ("✤眼睛✤", Game.Text ("CompRoom/PageContent/PartsLeft"));
 		string[] eyes = { "蓝色眼睛", "绿色眼睛", "紫色眼睛", "金色眼睛" };
@@ -35,6 +35,30 @@ public class RoomTests
 		Assert.Null (Game.Find ("CompRoom"));
 		Assert.True (Game.Find ("Items").activeSelf);
 		Assert.Empty (PlayerLoop.errors);
+	}
+
+	[Fact]
+	public void EveryPartAndEndingCollectedIsAHundredPercent ()
+	{
+		Game.Start ();
+		GameSettingMng gSEM = Game.Manager.gSEM;
+		for (int a = 1; a < gSEM.iTotalPartsKind; a++) {
+			for (int b = 1; b <= gSEM.iPartsNoNum [a]; b++) {
+				PlayerPrefs.SetInt ("GetData_" + a + "_" + b, 1);
+			}
+		}
+		for (int c = 1; c <= 11; c++) {
+			PlayerPrefs.SetInt ("GetData_8_" + c, 1);
+		}
+		for (int p = 1; p <= 3; p++) {
+			for (int t = 1; t <= 3; t++) {
+				PlayerPrefs.SetInt ("ED_" + p + "_" + t, 1);
+			}
+		}
+		Game.PassTutorial ();
+		Game.Do ("send callSetting", "send callCompRoom");
+		Assert.Equal ("100%", Game.Text ("CompRoom/Record/ClothNum/Num"));
+		Assert.Equal ("100%", Game.Text ("CompRoom/Record/EdPer/Num"));
 	}
 
 	[Fact]

@@ -177,7 +177,7 @@ public class GameSettingMng : MonoBehaviour
 		{
 			iTotalPartsNum += iPartsNoNum[i];
 		}
-		iTotalPartsNum += iAccessoryArray.Count;
+		iTotalPartsNum += iAccessoryArray.Count - 1;
 	}
 
 	public void gameStartDate()
