@@ -617,6 +617,7 @@ public class GameManager : MonoBehaviour
 		if (bDebugFlg) {
 			//リセットボタン
 			goResetBtn = MyMethod._ObjectInstanceStartRetrun ("Prefabs/Common/BtnResetWigdet", goUIPanel.transform);
+			gDM.goResetBtn = goResetBtn;
 		}
 		GCtalkingframemanager = this.GetComponent<TalkingFrameManager> ();
 		

@@ -161,6 +161,7 @@ public class GameDataMng : MonoBehaviour {
     }
 
     public void changeResetFlg() {
+        uisResetBtn = goResetBtn.GetComponent<UISprite>();
 
         if (resetFlg == false) {
             uisResetBtn.spriteName = "Button_ZoomCancel";
