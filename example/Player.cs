@@ -24,7 +24,7 @@ public static class Player
 		switch (words [0]) {
 		case "click":
 			if (words.Length != 2) {
-				return sUsage;
+				return sUsage + "\n";
 			}
 			GameObject goButton = Find (words [1]);
 			if (goButton == null || !PlayerLoop.Click (goButton)) {
@@ -34,10 +34,13 @@ public static class Player
 			return "";
 		case "send":
 			if (words.Length < 2 || words.Length > 4) {
-				return sUsage;
+				return sUsage + "\n";
 			}
-			int iFunction = words.Length > 2 && Find (words [1]) != null ? 2 : 1;
+			int iFunction = words.Length == 4 || (words.Length == 3 && Find (words [1]) != null) ? 2 : 1;
 			GameObject goTarget = iFunction == 2 ? Find (words [1]) : GameObject.FindGameObjectWithTag ("GameManager");
+			if (goTarget == null) {
+				return "no object at " + words [1] + "\n";
+			}
 			if (words.Length > iFunction + 1) {
 				int iArg;
 				goTarget.SendMessage (words [iFunction], int.TryParse (words [iFunction + 1], out iArg) ? (object)iArg : words [iFunction + 1]);
@@ -49,7 +52,7 @@ public static class Player
 		case "wait":
 			float fSeconds;
 			if (words.Length != 2 || !float.TryParse (words [1], out fSeconds)) {
-				return sUsage;
+				return sUsage + "\n";
 			}
 			PlayerLoop.Run (fSeconds);
 			return "";
@@ -59,7 +62,7 @@ public static class Player
 			PlayerPrefs.Save ();
 			return "";
 		}
-		return sUsage;
+		return sUsage + "\n";
 	}
 
 	static GameObject Find (string sPath)

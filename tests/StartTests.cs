@@ -13,8 +13,10 @@ public class StartTests
 		Assert.NotNull (Game.Find ("Title"));
 		Game.Do ("wait 9");
 		Assert.Null (Game.Find ("Title"));
-		string sBg = DateTime.Now.Hour >= 6 && DateTime.Now.Hour < 17 ? "Bg1" : DateTime.Now.Hour >= 17 && DateTime.Now.Hour < 19 ? "Bg2" : "Bg3";
-		Assert.NotNull (Game.Find (sBg));
+		int iHour = DateTime.Now.Hour;
+		string sTime = iHour >= 6 && iHour < 17 ? "1" : iHour >= 17 && iHour < 19 ? "2" : "3";
+		Assert.NotNull (Game.Find ("Bg" + sTime));
+		Assert.Contains ("Bgm/BGM" + sTime + " (loop)", Game.Screen);
 		Assert.NotNull (Game.Find ("CharaStand"));
 		Assert.NotNull (Game.Find ("TutorialPanel(Clone)"));
 		Assert.Equal ("50", Game.Find ("TotalCounter/Number").GetComponent<UILabel> ().text);
