@@ -122,8 +122,8 @@ public class PlayTests
 		Assert.Equal (iPersonality, gm.gDM.iPersonality);
 	}
 
-	[Fact]
-	public void AtSectionSixAPartCanBeChangedForAnotherOrLeftAsItIs ()
+	// Section 6's event, told to its fourth line, where the parts change panel opens.
+	static void ToThePartsChangePanel ()
 	{
 		Game.PlayTo (5, 1);
 		Game.TapUntilClear (1);
@@ -131,6 +131,12 @@ public class PlayTests
 		for (int i = 0; i < 4; i++) {
 			Game.Do ("send FrameTap", "wait 1");
 		}
+	}
+
+	[Fact]
+	public void AtSectionSixAPartCanBeChangedForAnotherOrLeftAsItIs ()
+	{
+		ToThePartsChangePanel ();
 		Assert.NotNull (Game.Find ("PartsChangePanel"));
 		int iHair = Game.Data.iPartsNo [3];
 		Game.Do ("send changeParts 3");
@@ -149,12 +155,7 @@ public class PlayTests
 	[Fact]
 	public void AtSectionSixThePartsChangeCanBeDeclined ()
 	{
-		Game.PlayTo (5, 1);
-		Game.TapUntilClear (1);
-		Game.Do ("wait 3");
-		for (int i = 0; i < 4; i++) {
-			Game.Do ("send FrameTap", "wait 1");
-		}
+		ToThePartsChangePanel ();
 		int[] parts = (int[])Game.Data.iPartsNo.Clone ();
 		Game.Do ("send delPartsChangePanel", "wait 4");
 		Assert.Null (Game.Find ("PartsChangePanel"));
