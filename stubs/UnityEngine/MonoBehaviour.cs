@@ -87,7 +87,5 @@ namespace UnityEngine
 	{
 		internal static double dTime;
 		public static float deltaTime;
-
-		public static float time { get { return (float)dTime; } }
 	}
 }
