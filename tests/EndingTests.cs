@@ -52,7 +52,7 @@ public class EndingTests
 		Game.PlayTo (7, 2, 5, 1, 2, 1, 1, 1);
 		Game.WatchEnding ();
 		int[] parts = (int[])Game.Data.iPartsNo.Clone ();
-		PlayerPrefsX.SetIntArray ("GalleryPartsNo2", new int[] { 0, 4, 1, 10, 4, 4, 4, 4, 11, 10, 9, 0, 0 });
+		PlayerPrefsX.SetIntArray ("GalleryPartsNo2", new int[] { 0, 4, 1, 10, 4, 4, 4, 4, 11, 0, 0, 0, 0 });
 		PlayerPrefs.SetInt ("GalleryPersonality2", 2);
 		PlayerPrefs.SetInt ("GalleryEndindType2", 3);
 		Game.Do ("send callGallery", "wait 1");
@@ -71,7 +71,7 @@ public class EndingTests
 		Assert.Null (Game.Find ("GalleryBg"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("GalleryEndindType1"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("GalleryPersonality1"));
-		Assert.Equal (parts [1], PlayerPrefsX.GetIntArray ("GalleryPartsNo1") [1]);
+		Assert.Equal (parts, PlayerPrefsX.GetIntArray ("GalleryPartsNo1"));
 		Assert.Equal (3, PlayerPrefs.GetInt ("GalleryEndindType2"));
 		Game.Do ("click FooterSerif/FooterBtn");
 		Assert.NotNull (Game.Find ("BtnClearResetWigdet"));

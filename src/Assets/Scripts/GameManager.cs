@@ -2867,6 +2867,8 @@ public class GameManager : MonoBehaviour
 		for (int i = 1; i <= gSEM.iTotalPartsKind; i++) {
 			gDM.iPartsNo [i] = PlayerPrefs.GetInt ("iPartsNo" + i);
 		}
+		gDM.iPartsNo [gSEM.iPartsNo9] = PlayerPrefs.GetInt ("iPartsNo" + gSEM.iPartsNo9);
+		gDM.iPartsNo [gSEM.iPartsNo10] = PlayerPrefs.GetInt ("iPartsNo" + gSEM.iPartsNo10);
 		gDM.iPartsNo [gSEM.iPartsNo11] = PlayerPrefs.GetInt ("iPartsNo" + gSEM.iPartsNo11);
 		gDM.iPartsNo [gSEM.iPartsNo12] = PlayerPrefs.GetInt ("iPartsNo" + gSEM.iPartsNo12);
 		//メイドちゃんを削除する
