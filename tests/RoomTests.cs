@@ -55,6 +55,9 @@ public class RoomTests
 				PlayerPrefs.SetInt ("ED_" + p + "_" + t, 1);
 			}
 		}
+		// As an ending leaves it: the next start resets the play.
+		PlayerPrefs.SetInt ("resetFlg", 1);
+		Game.Restart ();
 		Game.PassTutorial ();
 		Game.Do ("send callSetting", "send callCompRoom");
 		Assert.Equal ("100%", Game.Text ("CompRoom/Record/ClothNum/Num"));

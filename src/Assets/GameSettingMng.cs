@@ -177,7 +177,7 @@ public class GameSettingMng : MonoBehaviour
 		{
 			iTotalPartsNum += iPartsNoNum[i];
 		}
-		iTotalPartsNum += iAccessoryArray.Count - 1;
+		iTotalPartsNum += iAccessoryPerTmp.Length;
 	}
 
 	public void gameStartDate()
