@@ -71,6 +71,9 @@ public class RoomTests
 		Game.WatchEnding ();
 		Game.Do ("send callGallery", "wait 1", "send saveGallery 1", "click FooterSerif/FooterBtn");
 		int[] parts = (int[])Game.Data.iPartsNo.Clone ();
+		for (int c = 1; c <= 11; c++) {
+			PlayerPrefs.SetInt ("GetData_8_" + c, 1);
+		}
 		Game.Restart ();
 		GameManager gm = Game.Manager;
 		Game.Do ("wait 10", "send callSetting", "send callDressUp", "wait 1");
@@ -84,8 +87,16 @@ public class RoomTests
 		Game.Do ("send dressUpChange 3");
 		Assert.Equal ("Hair" + iFirstHair + "_front", gm.uisHairFrontWidget.spriteName);
 		Game.Do ("send dressUpChange 8");
-		Assert.Equal (1, PlayerPrefs.GetInt ("GetData_8_" + Game.Data.iPartsNo [8]));
-		Assert.Equal ("accessory_" + Game.Data.iPartsNo [8], gm.goAccessory1.GetComponent<UISprite> ().spriteName);
+		Assert.False (gm.uisArmLeft.enabled);
+		Game.Do ("send dressUpChange 8");
+		Assert.Equal ("accessory_2", gm.goAccessory1.GetComponent<UISprite> ().spriteName);
+		Assert.True (gm.uisArmLeft.enabled);
+		for (int c = 3; c <= 11; c++) {
+			Game.Do ("send dressUpChange 8");
+		}
+		Assert.Equal ("AccessoryWing(Clone)", gm.goAccessory1.name);
+		Game.Do ("send dressUpChange 8");
+		Assert.Equal (0, Game.Data.iPartsNo [8]);
 		Game.Do ("send dressUpChange 11", "send dressUpChange 12", "send dressUpChange 14");
 		Assert.Equal ("face_eyebrows1", gm.uisEyebrows.spriteName);
 		Assert.Equal ("face_mouth2", gm.uisMouth.spriteName);

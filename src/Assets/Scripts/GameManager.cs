@@ -3383,14 +3383,14 @@ public class GameManager : MonoBehaviour
 			callParts (iPartsPlace);
 			Resources.UnloadUnusedAssets ();
 		} else if (iPartsPlace >= 8 && iPartsPlace <= 10) {//アクセサリ企画
-			if (iDressUpPos [iPartsPlace] >= gSEM.iAccessoryArrayPer.Count - 1) {
+			if (iDressUpPos [iPartsPlace] >= gSEM.iAccessoryArrayPer.Count) {
 				iDressUpPos [iPartsPlace] = 0;
 			} else {
 				bool bBreakFlg = false;
 				for (int i = iDressUpPos [iPartsPlace]; i < gSEM.iAccessoryArrayPer.Count; i++) {
 					if (PlayerPrefs.GetInt ("GetData_" + gSEM.iPartsNo8 + "_" + i) == 0) {//パーツ未取得
 						iDressUpPos [iPartsPlace]++;
-						if (iDressUpPos [iPartsPlace] >= gSEM.iAccessoryArrayPer.Count - 1) {
+						if (iDressUpPos [iPartsPlace] >= gSEM.iAccessoryArrayPer.Count) {
 							iDressUpPos [iPartsPlace] = 0;
 							bBreakFlg = true;
 							break;
@@ -3400,7 +3400,7 @@ public class GameManager : MonoBehaviour
 							if (iDressUpPos [iPartsPlace] == gDM.iPartsNo [8] || iDressUpPos [iPartsPlace] == gDM.iPartsNo [9] || iDressUpPos [iPartsPlace] == gDM.iPartsNo [10]) {
 								iDressUpPos [iPartsPlace]++;
 								
-								if (iDressUpPos [iPartsPlace] >= gSEM.iAccessoryArrayPer.Count - 1) {
+								if (iDressUpPos [iPartsPlace] >= gSEM.iAccessoryArrayPer.Count) {
 									iDressUpPos [iPartsPlace] = 0;
 								}
 								break;
@@ -3418,6 +3418,7 @@ public class GameManager : MonoBehaviour
 			gDM.iPartsNo [iPartsPlace] = iDressUpPos [iPartsPlace];
 			
 			uisArmRight.enabled = true;
+			uisArmLeft.enabled = true;
 			bArmChangeFlg = true;
 			
 			if (iPartsPlace == 8) {
