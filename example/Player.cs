@@ -21,6 +21,9 @@ public static class Player
 		if (words.Length == 0) {
 			return "";
 		}
+		if (words [0] == "click" || words [0] == "send") {
+			PlayerLoop.Settle ();
+		}
 		switch (words [0]) {
 		case "click":
 			if (words.Length != 2) {

@@ -159,7 +159,8 @@ public class ButtonTests
 		Game.TapUntilClear (1);
 		PlayerPrefs.SetInt ("clearFlg", 1);
 		PlayerPrefs.SetInt ("GalleryEndindType1", 2);
-		Game.Do ("send allResetPrefs", "wait 1");
+		Game.Do ("send allResetPrefs", "send itemTap 1");
+		Assert.Equal ("49", Game.Text ("TotalCounter/Number"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("iOPShowFlg"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("iNowSection"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("iTutorialEndFlg"));

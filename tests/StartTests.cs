@@ -8,6 +8,7 @@ public class StartTests
 	public void FirstStartGoesThroughTheOpeningToTheTitleAndTheDoll ()
 	{
 		Game.Start ();
+		Game.Do ("send itemTap 1");
 		Assert.Equal (1, PlayerPrefs.GetInt ("iOPShowFlg"));
 		Game.Do ("wait 1");
 		Assert.NotNull (Game.Find ("Title"));
@@ -19,7 +20,7 @@ public class StartTests
 		Assert.Contains ("Bgm/BGM" + sTime + " (loop)", Game.Screen);
 		Assert.NotNull (Game.Find ("CharaStand"));
 		Assert.NotNull (Game.Find ("TutorialPanel(Clone)"));
-		Assert.Equal ("50", Game.Find ("TotalCounter/Number").GetComponent<UILabel> ().text);
+		Assert.Equal ("49", Game.Find ("TotalCounter/Number").GetComponent<UILabel> ().text);
 		for (int i = 1; i <= 5; i++) {
 			Assert.True (Game.Find ("Items/Item" + i).activeInHierarchy);
 		}

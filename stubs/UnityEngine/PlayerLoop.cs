@@ -45,12 +45,7 @@ namespace UnityEngine
 			iFrame++;
 			Time.deltaTime = fFrameTime;
 			Time.dTime += fFrameTime;
-			foreach (MonoBehaviour mb in Behaviours ()) {
-				if (mb.bAwoken && !mb.bStarted && Live (mb)) {
-					mb.bStarted = true;
-					Call (mb, "Start");
-				}
-			}
+			StartNew ();
 			foreach (MonoBehaviour mb in Behaviours ()) {
 				if (mb.bStarted && Live (mb)) {
 					Call (mb, "Update");
@@ -76,6 +71,26 @@ namespace UnityEngine
 				}
 			}
 			LoadPendingLevel ();
+		}
+
+		// As Unity does before the player's input reaches a scene: the pending level loads and the
+		// scripts not yet started start.
+		public static void Settle ()
+		{
+			do {
+				LoadPendingLevel ();
+				StartNew ();
+			} while (sPendingLevel != null);
+		}
+
+		static void StartNew ()
+		{
+			foreach (MonoBehaviour mb in Behaviours ()) {
+				if (mb.bAwoken && !mb.bStarted && Live (mb)) {
+					mb.bStarted = true;
+					Call (mb, "Start");
+				}
+			}
 		}
 
 		static List<MonoBehaviour> Behaviours ()
