@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -84,13 +85,15 @@ public class FeverTests
 		GameManager gm = Game.Manager;
 		Game.Do ("send itemTap 1");
 		Assert.False (gm.uisaMabuta.enabled);
-		bool bEyesMoved = false, bBlinked = false;
-		for (int i = 0; i < 6000 && !(bEyesMoved && bBlinked); i++) {
+		bool bEyesMoved = false, bEyesStopped = false, bBlinked = false;
+		for (int i = 0; i < 6000 && !(bEyesStopped && bBlinked); i++) {
 			Game.Do ("wait 0.1");
-			bEyesMoved |= gm.goEyes.transform.localPosition.x != 0f;
+			bool bMarked = Regex.IsMatch (Game.Screen, @"\n +Eyes \[face_eye\d\] \(moving\)\n");
+			bEyesStopped |= bEyesMoved && !bMarked;
+			bEyesMoved |= bMarked && gm.goEyes.transform.localPosition.x != 0f;
 			bBlinked |= gm.uisaMabuta.enabled;
 		}
-		Assert.True (bEyesMoved);
+		Assert.True (bEyesStopped);
 		Assert.True (bBlinked);
 		Assert.Empty (PlayerLoop.errors);
 	}

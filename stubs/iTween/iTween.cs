@@ -1,7 +1,8 @@
 // Stand-in for iTween (the tween library): MoveTo moves the object's position to the "x", "y", "z"
 // given, over "time" after "delay" (looping back and forth with "looptype" pingPong);
 // ShakePosition shakes it by up to the amounts given, then puts it back. Each tween is an iTween
-// component that goes when done; a disabled one waits. iTweenPath keeps the named paths.
+// component that goes when done; a disabled one waits; the screen marks its object while it moves.
+// iTweenPath keeps the named paths.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -53,6 +54,11 @@ public class iTween : MonoBehaviour
 				transform.position = value;
 			}
 		}
+	}
+
+	internal override string Describe ()
+	{
+		return enabled && bBegun ? " (moving)" : "";
 	}
 
 	void Update ()
