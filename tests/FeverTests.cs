@@ -36,7 +36,10 @@ public class FeverTests
 		Assert.Null (Game.Find ("MoviePanel"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("iSuperFeverNum"));
 		Assert.Equal ("1", Game.Text ("SuperFeverBtn/Text1"));
+		Game.Do ("wait 31");
+		Assert.NotNull (Game.Find ("Fairy"));
 		Game.Do ("send startFeverTime 1");
+		Assert.DoesNotContain ("Fairy", Game.Screen);
 		Assert.Equal (0, PlayerPrefs.GetInt ("iSuperFeverNum"));
 		Assert.Null (Game.Find ("SuperFeverBtn"));
 		Assert.Equal (5, Game.Manager.gSEM.iTapKeisu);

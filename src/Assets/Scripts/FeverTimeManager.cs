@@ -318,6 +318,8 @@ public class FeverTimeManager : MonoBehaviour {
 		if(goFairy != null){
 			Destroy(goFairy);
 			goFairy = null;
+			AudioManager.instance._SE_Stop(new string[]{"Fairy1", "Fairy2"});
+			AudioManager.instance._SE_Destroy(new string[]{"Fairy1", "Fairy2"});
 			iTweenPath.paths.Clear();
 			Resources.UnloadUnusedAssets();
 		}	
