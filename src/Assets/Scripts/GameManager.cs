@@ -1359,7 +1359,7 @@ public class GameManager : MonoBehaviour
 			
 			LoadCsvName_2 = "/Event/Parts5";
 			GCtalkingframemanager.loadCSV (LoadCsvName_2);
-			tempPartsNo = judgeParts ();
+			tempPartsNo = judgeParts (LoadCsvName_2);
 			gDM.iPartsNo [gSEM.iPartsNo5] = tempPartsNo;
 			PlayerPrefs.SetInt ("iPartsNo" + gSEM.iPartsNo5, tempPartsNo);
 
@@ -1415,9 +1415,9 @@ public class GameManager : MonoBehaviour
 	/// パーツ変数の判定
 	/// </summary>
 	/// <returns>The parts.</returns>
-	private int judgeParts ()
+	private int judgeParts (string sCsvName = null)
 	{
-		GCtalkingframemanager.loadCSV (LoadCsvName);
+		GCtalkingframemanager.loadCSV (sCsvName ?? LoadCsvName);
 		int iMaxLen = 0;
 		for (int k = 0; k < GCtalkingframemanager.stLoadTextCommonVoice.GetLength (0); k++) {
 			iMaxLen += int.Parse (GCtalkingframemanager.stLoadTextCommonVoice [k, 1]);
