@@ -111,7 +111,15 @@ public class SettingsTests
 		Assert.True (Game.Find ("Items").activeSelf);
 		Assert.True (Game.Find ("BtnSettingWigdet").activeSelf);
 		Assert.Equal (1, PlayerPrefs.GetInt ("iFeverNum"));
-		Game.Do ("send OnShareBtn 1", "wait 2");
+		// A screenshot not yet written is waited for, up to three seconds, at every share.
+		for (int i = 0; i < 2; i++) {
+			Game.Do ("send OnShareBtn 1", "wait 0.5");
+			File.Delete (Path.Combine (Application.persistentDataPath, "Screenshot.png"));
+			Game.Do ("wait 2");
+			Assert.False (Game.Find ("Items").activeSelf);
+			Game.Do ("wait 2.5");
+			Assert.True (Game.Find ("Items").activeSelf);
+		}
 		Assert.Equal (1, PlayerPrefs.GetInt ("iFeverNum"));
 		Assert.Empty (PlayerLoop.errors);
 	}

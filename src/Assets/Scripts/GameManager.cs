@@ -4087,6 +4087,7 @@ public class GameManager : MonoBehaviour
 		Application.CaptureScreenshot (StrFileName);
 		yield return new WaitForSeconds (1.3f);
 		long filesize = 0;
+		time = 0.0f;
 		while (filesize == 0) {
 			time += Time.deltaTime;
 			if (time > 3.0f) {
@@ -4095,7 +4096,7 @@ public class GameManager : MonoBehaviour
 			yield return null;
 			System.IO.FileInfo fi = new System.IO.FileInfo (Application.persistentDataPath + "/" + StrFileName);
 			
-			if (fi != null) {
+			if (fi.Exists) {
 				filesize = fi.Length;
 			}
 		}
