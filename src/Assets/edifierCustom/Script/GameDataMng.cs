@@ -231,12 +231,13 @@ public class GameDataMng : MonoBehaviour {
     }
 
     public void setTweetTime() {
-        sTweetTimeArray[0] = System.DateTime.Now.Year.ToString();
-        sTweetTimeArray[1] = System.DateTime.Now.Month.ToString();
-        sTweetTimeArray[2] = System.DateTime.Now.Day.ToString();
-        sTweetTimeArray[3] = System.DateTime.Now.Hour.ToString();
-        sTweetTimeArray[4] = System.DateTime.Now.Minute.ToString();
-        sTweetTimeArray[5] = System.DateTime.Now.Second.ToString();
+        System.DateTime dtNow = System.DateTime.Now;
+        sTweetTimeArray[0] = dtNow.Year.ToString();
+        sTweetTimeArray[1] = dtNow.Month.ToString();
+        sTweetTimeArray[2] = dtNow.Day.ToString();
+        sTweetTimeArray[3] = dtNow.Hour.ToString();
+        sTweetTimeArray[4] = dtNow.Minute.ToString();
+        sTweetTimeArray[5] = dtNow.Second.ToString();
 
         PlayerPrefsX.SetStringArray("sTweetTimeArray", sTweetTimeArray);
         PlayerPrefs.Save();
