@@ -722,7 +722,7 @@ public class TalkingFrameManager : MonoBehaviour
         {
             yield break;
         }
-        if (gameManagerObj.goEyebrows.activeSelf && stLoadTextCommonVoice[iIndex, 1].Length > 0)
+        if (gameManagerObj.goEyebrows.activeSelf && stLoadTextCommonVoice[iIndex, 2].Length > 0)
         {
             TweenAlpha.Begin(gameManagerObj.goEyebrows, 0.5f, 0.0f);
             if (null != gameManagerObj.goEyebrows2)
@@ -734,7 +734,7 @@ public class TalkingFrameManager : MonoBehaviour
             yield return new WaitForSeconds(0.5f);
             gameManagerObj.goEyebrows.SetActive(false);
         }
-        else if (gameManagerObj.goEyebrows2.activeSelf && stLoadTextCommonVoice[iIndex, 1].Length > 0)
+        else if (gameManagerObj.goEyebrows2.activeSelf && stLoadTextCommonVoice[iIndex, 2].Length > 0)
         {
             TweenAlpha.Begin(gameManagerObj.goEyebrows2, 0.5f, 0.0f);
             if (null != gameManagerObj.goEyebrows)
@@ -756,7 +756,7 @@ public class TalkingFrameManager : MonoBehaviour
         {
             yield break;
         }
-        if (gameManagerObj.goMouth.activeSelf && stLoadTextCommonVoice[iIndex, 1].Length > 0)
+        if (gameManagerObj.goMouth.activeSelf && stLoadTextCommonVoice[iIndex, 3].Length > 0)
         {
             TweenAlpha.Begin(gameManagerObj.goMouth, 0.5f, 0.0f);
             if (null != gameManagerObj.goMouth2)
@@ -768,7 +768,7 @@ public class TalkingFrameManager : MonoBehaviour
             yield return new WaitForSeconds(0.5f);
             gameManagerObj.goMouth.SetActive(false);
         }
-        else if (gameManagerObj.goMouth2.activeSelf && stLoadTextCommonVoice[iIndex, 1].Length > 0)
+        else if (gameManagerObj.goMouth2.activeSelf && stLoadTextCommonVoice[iIndex, 3].Length > 0)
         {
             TweenAlpha.Begin(gameManagerObj.goMouth2, 0.5f, 0.0f);
             if (null != gameManagerObj.goMouth)
