@@ -43,6 +43,8 @@ public class AudioManager : MonoBehaviour {
     public void playSE (string strSEName = "", bool isLoop = false) {
     	if(isLoop){
     		SEsource.loop = true;
+    	}else{
+    		SEsource.loop = false;
     	}
         SEsource.Stop();
         SEsource.clip = Resources.Load( "SE/" + strSEName) as AudioClip;
