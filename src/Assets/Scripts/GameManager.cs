@@ -1455,7 +1455,7 @@ public class GameManager : MonoBehaviour
 			iPos += gSEM.iAccessoryArrayPer [j];
 		}
 		
-		int k = UnityEngine.Random.Range (0, iTmpPartsNo.Length - 1);
+		int k = UnityEngine.Random.Range (0, iTmpPartsNo.Length);
 		
 		return iTmpPartsNo [k];
 	}
