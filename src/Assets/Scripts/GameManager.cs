@@ -2993,7 +2993,7 @@ public class GameManager : MonoBehaviour
 				}	
 			}
 		}
-		for (int c = 1; c < gSEM.iAccessoryArray.Count; c++) {
+		for (int c = 1; c <= gSEM.iAccessoryPerTmp.Length; c++) {
 			if (PlayerPrefs.GetInt ("GetData_" + gSEM.iTotalPartsKind + "_" + c) == 1) {
 				fPartsGetPer += (1f / gSEM.iTotalPartsNum);
 			}
