@@ -3125,6 +3125,7 @@ public class GameManager : MonoBehaviour
 			Destroy (goPageContent);
 			goPageContent = null;
 			goPageContent = MyMethod._ObjectInstanceStartRetrun ("Prefabs/CompRoom/PageContentED", goCompRoom.transform);
+			uilPartsLeft = goPageContent.transform.FindChild ("PartsLeft").gameObject.GetComponent<UILabel> ();
 			uilPartsLeft.text = "✤" + GCtalkingframemanager.stLoadTextCompRoom1 [0, 0] + "✤";
 			int iPartsNo = 1;
 			for (int i = 1; i <= 3; i++) {
