@@ -664,7 +664,7 @@ public class GameManager : MonoBehaviour
 	/// <param name="iDepth">I depth.</param>
 	public void callOverlay (int iDepth = 10)
 	{
-		goOverlay = (GameObject)MyMethod._ObjectInstanceStartRetrun ("Prefabs/Common/ReadOverlay", goUIPanel.transform);
+		goOverlay = MyMethod._ObjectInstanceStartRetrun ("Prefabs/Common/ReadOverlay", goUIPanel.transform);
 		if (iDepth != 10) {
 			uisOverlay = goOverlay.GetComponent<UISprite> ();
 			uisOverlay.depth = iDepth;

@@ -929,8 +929,7 @@ public class TalkingFrameManager : MonoBehaviour
 
     private string[,] CSVLoad(TextAsset csvtext)
     {
-        string[,] tmpString = SplitCsvGrid(csvtext.text);
-        return tmpString;
+        return SplitCsvGrid(csvtext.text);
     }
 
     // CSVファイルをパースする関数

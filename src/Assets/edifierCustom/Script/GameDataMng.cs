@@ -215,11 +215,7 @@ public class GameDataMng : MonoBehaviour {
     }
 
     public int getReviewFlg() {
-        int ret = 0;
-
-        ret = PlayerPrefs.GetInt("iReviewFlg", 0);
-
-        return ret;
+        return PlayerPrefs.GetInt("iReviewFlg", 0);
     }
     public void setReviewFlg() {
         PlayerPrefs.SetInt("iReviewFlg", 1);
